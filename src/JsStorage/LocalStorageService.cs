@@ -14,11 +14,7 @@ public class LocalStorageService : AbstractStorageService, ILocalStorageService
 
     public override void WriteData(string key, string value) => _jsRuntime.InvokeVoid("localStorage.setItem", key, value);
 
-    /// <summary>
-    /// Unlike the other members, removal is asynchronous and not awaited, so it may not have
-    /// finished when this returns.
-    /// </summary>
-    public override void RemoveData(string key) => _jsRuntime.InvokeVoidAsync("localStorage.removeItem", key);
+    public override void RemoveData(string key) => _jsRuntime.InvokeVoid("localStorage.removeItem", key);
 
     public override string? ReadData(string key) => _jsRuntime.Invoke<string?>("localStorage.getItem", key);
 

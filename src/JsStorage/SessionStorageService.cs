@@ -15,11 +15,7 @@ public class SessionStorageService : AbstractStorageService, ISessionStorageServ
 
     public override void WriteData(string key, string value) => _jsRuntime.InvokeVoid("sessionStorage.setItem", key, value);
 
-    /// <summary>
-    /// Removal is started asynchronously and not awaited, so it can finish after this method
-    /// returns.
-    /// </summary>
-    public override void RemoveData(string key) => _jsRuntime.InvokeVoidAsync("sessionStorage.removeItem", key);
+    public override void RemoveData(string key) => _jsRuntime.InvokeVoid("sessionStorage.removeItem", key);
 
     public override string? ReadData(string key) => _jsRuntime.Invoke<string?>("sessionStorage.getItem", key);
 
